@@ -1,0 +1,9 @@
+namespace Octopus.Platform.Documents.Model.Events
+{
+    public enum EventCategory
+    {
+        Created,
+        Modified,
+        Deleted
+    }
+}

@@ -1,0 +1,8 @@
+namespace Octopus.Platform.Documents.ModelSupport
+{
+    public enum MachineStatus
+    {
+        Online,
+        Offline
+    }
+}

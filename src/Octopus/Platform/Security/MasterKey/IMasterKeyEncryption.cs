@@ -1,0 +1,9 @@
+namespace Octopus.Platform.Security.MasterKey
+{
+    public interface IMasterKeyEncryption
+    {
+        EncryptedBytes Encrypt(byte[] plaintext);
+
+        byte[] Decrypt(EncryptedBytes encrypted);
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the document database client, which is not rebuilt: a marker attribute with no
+// serializer behind it (see the README).
+using System;
+
+namespace Raven.Imports.Newtonsoft.Json
+{
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public class JsonPropertyAttribute : Attribute
+    {
+        public ObjectCreationHandling ObjectCreationHandling { get; set; }
+
+        public NullValueHandling NullValueHandling { get; set; }
+    }
+}
