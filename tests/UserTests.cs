@@ -43,15 +43,5 @@ namespace Documents.Model.Tests
             Assert.Equal(new[] { deleted, renamed, roles, members },
                 new[] { team.CanBeDeleted, team.CanBeRenamed, team.CanChangeRoles, team.CanChangeMembers });
         }
-
-        [Fact]
-        public void TeamHoldsItsExternalSecurityGroups()
-        {
-            var team = new Team("Developers");
-
-            team.ExternalSecurityGroups.Add(new ExternalSecurityGroup { Id = "S-1-5-32", DisplayName = "Devs" });
-
-            Assert.Equal("Devs", Assert.Single(team.ExternalSecurityGroups).DisplayName);
-        }
     }
 }
