@@ -11,14 +11,11 @@ namespace Octopus.Platform.Documents.Model.Environments
     [Description("Environment")]
     public class DeploymentEnvironment : IContributeVariables, IDocument
     {
-        /// <summary>
-        /// The casts pick the string overloads.
-        /// </summary>
-        public DeploymentEnvironment() : this((string)null)
+        public DeploymentEnvironment() : this(null)
         {
         }
 
-        public DeploymentEnvironment(string name) : this(name, (string)null)
+        public DeploymentEnvironment(string name) : this(name, null)
         {
         }
 
