@@ -14,8 +14,7 @@ namespace Octopus.Platform.Documents.Model
 
         public static OctopusDocumentMetadata GetMetadata(this IDocument document)
         {
-            var metadata = MetadataTable.GetOrCreateValue(document);
-            return metadata;
+            return MetadataTable.GetOrCreateValue(document);
         }
     }
 }

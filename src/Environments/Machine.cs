@@ -77,8 +77,7 @@ namespace Octopus.Platform.Documents.Model.Environments
 
                 // Checked before Health is tested for null; NeedsUpgrading returns false then, so
                 // Health.Version is only read when Health exists.
-                var needsUpgrading = NeedsUpgrading;
-                if (needsUpgrading.HasValue && needsUpgrading.Value)
+                if (NeedsUpgrading == true)
                     return string.Format("This machine is running an old version of Tentacle ({0}).", Health.Version);
 
                 if (Health == null)

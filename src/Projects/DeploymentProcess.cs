@@ -169,8 +169,7 @@ namespace Octopus.Platform.Documents.Model.Projects
         {
             for (int i = 0; i < Steps.Count; i++)
             {
-                DeploymentStep step = Steps[i];
-                if (step.Id == stepId)
+                if (Steps[i].Id == stepId)
                     return string.Format("{0:n0}", (i + 1));
             }
 
@@ -194,8 +193,7 @@ namespace Octopus.Platform.Documents.Model.Projects
                 {
                     for (int ai = 0; ai < step.Actions.Count; ai++)
                     {
-                        DeploymentAction stepAction = step.Actions[ai];
-                        if (stepAction.Id == action.Id)
+                        if (step.Actions[ai].Id == action.Id)
                             return string.Format("{0:n0}.{1:n0}", (si + 1), (ai + 1));
                     }
                 }
