@@ -38,8 +38,8 @@ namespace Octopus.Platform.Documents.Model
             // to at most one environment and one project; with none the result is null.
             return relatedDocumentIds.SingleOrDefault(id =>
             {
-                string idgroup, idid;
-                DocumentIdParser.Split(id, out idgroup, out idid);
+                string idgroup, idrest;
+                DocumentIdParser.Split(id, out idgroup, out idrest);
                 // Group names are compared without regard to case.
                 return idgroup.Equals(group, StringComparison.InvariantCultureIgnoreCase);
             });
